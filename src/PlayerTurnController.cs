@@ -1,0 +1,148 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the car's parent along a corner. Position steps toward the destination along one axis, and
+/// the yaw is set in proportion to how far along that axis it has gone.
+/// </summary>
+public class PlayerTurnController : MonoBehaviour
+{
+    bool mIsTurning = false;
+
+    Vector3 mCalcAngles = new Vector3(0, 0, 0);
+    Vector3 mCurrentCarPosition = new Vector3(0, 0, 0);
+    Vector3 mDestinationCarPosition = new Vector3(0, 0, 0);
+    Vector3 mInitPositionAtTurning = new Vector3(0, 0, 0);
+    float mSpeedToMoveInTurningDirection = 0.2f;
+
+    Transform mCarParent;
+    float mCurrentRotation = 0;
+    float mTargetRotation = 0;
+    float mDiffereceInRotation = 0;
+    float mTurningSpeed;
+    float mCalcIndividualAngle = 0;
+    PlayerCarController sPlayerCarController;
+
+    void Start()
+    {
+        mCarParent = this.transform.parent;
+        sPlayerCarController = GetComponent<PlayerCarController>();
+        mTurningSpeed = sPlayerCarController._CarMovementValues._SpeedWhileTakingTurn;
+        mSpeedToMoveInTurningDirection = sPlayerCarController._CarMovementValues._SpeedToMoveInTurningDirection;
+        mCalcAngles = mCarParent.eulerAngles;
+    }
+
+    public void StartTurningCar(Vector3 destination, float mcr, float mtr)
+    {
+        mCurrentCarPosition = mCarParent.position;
+        mInitPositionAtTurning = mCurrentCarPosition;
+        mDestinationCarPosition = destination;
+        mCurrentRotation = mcr;
+        mTargetRotation = mtr;
+        mDiffereceInRotation = Mathf.Abs(mTargetRotation - mCurrentRotation);
+
+        // Between 200 and 300 degrees apart, the target is moved down by 360 so the car turns the
+        // short way. For example, 270 to 0 becomes 270 to -360, a 90 degree turn. For
+        // FromDownToRight the target is set to 360 instead.
+        if (mDiffereceInRotation > 200 && mDiffereceInRotation < 300)
+        {
+            mTargetRotation = mTargetRotation - 360;
+            if (sPlayerCarController._CarMovementType == eCarMovementType.FromDownToRight)
+            {
+                mTargetRotation = 360;
+            }
+        }
+        // The component turns itself on only for the turn and off again in StopTurning.
+        this.enabled = true;
+        mIsTurning = true;
+    }
+
+    void Update()
+    {
+        if (mIsTurning)
+        {
+            TurnVehicle();
+        }
+    }
+
+    void TurnVehicle()
+    {
+        if (sPlayerCarController._CarMovementType == eCarMovementType.MovingRight || sPlayerCarController._CarMovementType == eCarMovementType.MovingLeft)
+        {
+            // Speeds are per frame, not scaled by Time.deltaTime, so turn duration depends on
+            // frame rate.
+            mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mDestinationCarPosition.z, mTurningSpeed);
+            MoveCarInTurningDirection();
+            mCarParent.position = mCurrentCarPosition;
+            // The angle is interpolated by z: halfway from start z to destination z gives half of
+            // the rotation change.
+            mCalcIndividualAngle = LinearRelationValue(mInitPositionAtTurning.z, mCurrentRotation, mDestinationCarPosition.z, mTargetRotation, mCarParent.position.z);
+            mCalcAngles.y = mCalcIndividualAngle;
+            mCarParent.eulerAngles = mCalcAngles;
+
+            // Approximately absorbs float drift; the position is then snapped to the exact
+            // destination.
+            if (Mathf.Approximately(mCarParent.position.z, mDestinationCarPosition.z))
+            {
+                StopTurning();
+                mCurrentCarPosition.z = mDestinationCarPosition.z;
+                mCarParent.position = mCurrentCarPosition;
+            }
+
+        }
+        else
+        {
+            mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mDestinationCarPosition.x, mTurningSpeed);
+            MoveCarInTurningDirection();
+            mCarParent.position = mCurrentCarPosition;
+            mCalcIndividualAngle = LinearRelationValue(mInitPositionAtTurning.x, mCurrentRotation, mDestinationCarPosition.x, mTargetRotation, mCarParent.position.x);
+            mCalcAngles.y = mCalcIndividualAngle;
+            mCarParent.eulerAngles = mCalcAngles;
+
+            if (Mathf.Approximately(mCarParent.position.x, mDestinationCarPosition.x))
+            {
+                StopTurning();
+                mCurrentCarPosition.x = mDestinationCarPosition.x;
+                mCarParent.position = mCurrentCarPosition;
+            }
+        }
+    }
+
+    void MoveCarInTurningDirection()
+    {
+        switch (sPlayerCarController._CarMovementType)
+        {
+            case eCarMovementType.MovingRight:
+                // Stepping toward x + 1 moves exactly mSpeedToMoveInTurningDirection each frame,
+                // as long as that value is at most 1.
+                mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mCurrentCarPosition.x + 1, mSpeedToMoveInTurningDirection);
+                break;
+
+            case eCarMovementType.MovingLeft:
+                mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mCurrentCarPosition.x - 1, mSpeedToMoveInTurningDirection);
+                break;
+
+            case eCarMovementType.MovingUp:
+                mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mCurrentCarPosition.z + 1, mSpeedToMoveInTurningDirection);
+                break;
+
+            case eCarMovementType.MovingDown:
+                mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mCurrentCarPosition.z - 1, mSpeedToMoveInTurningDirection);
+                break;
+        }
+    }
+
+    void StopTurning()
+    {
+        this.enabled = false;
+        mIsTurning = false;
+        sPlayerCarController.ResetCarMovementAfterTurn();
+    }
+    float LinearRelationValue(float initXValue, float initYValue, float finalXValue, float finalYValue, float CurrentXValue)
+    {
+        // If the start and end coordinates are equal, this divides by zero and the angle becomes
+        // NaN or infinite.
+        float slope = (finalYValue - initYValue) / (finalXValue - initXValue);
+        float calcYValue = slope * (CurrentXValue - initXValue) + initYValue;
+        return calcYValue;
+    }
+}
