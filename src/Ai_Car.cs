@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum eAiCarState{
+	Created,
+	Moving,
+	Turning,
+	Destroying
+}
+
 public class Ai_Car : MonoBehaviour {
 
 	public eAiCarState _AiCarState;
@@ -13,9 +20,12 @@ public class Ai_Car : MonoBehaviour {
 
     public SegmentHandler _CurrentSegment;
 
+	/// <summary>
+	/// The car joins AiHandler's car-destroy event, so the power-up blows it up.
+	/// </summary>
 	public virtual void Init()
 	{
-
+		AiHandler.instance.AiCarDestroy += OnDestroyCall;
 	}
 	/// <summary>
 	/// Base does nothing; subclasses place the car at its first waypoint.
@@ -26,6 +36,10 @@ public class Ai_Car : MonoBehaviour {
 	}
 	public virtual void OnDestroyCall()
 	{
-		
+		AiHandler.instance.AiCarDestroy -= OnDestroyCall;
+	}
+	void OnDestroy()
+	{
+		AiHandler.instance.AiCarDestroy -= OnDestroyCall;
 	}
 }

@@ -20,3 +20,25 @@ public class GameScreenHandler : MonoBehaviour
 	
 	}
 }
+
+public enum GameStates{
+	MainMenu,
+	GamePlay,
+	Pause,
+	Settings,
+	GameOver,
+	ShopCars,
+	ShopCoins,
+	ShopPowerUps,
+	Help
+}
+
+public enum ShopPath{
+	MainMenu,
+	GameOverShop
+}
+
+public enum SettingsPath{
+	Mainmenu,
+	Gameover
+}

@@ -134,7 +134,7 @@ public class MainMenuScreen : GuiItemsManagerExtended
 
 				}
 				GameScreenHandler.instance._gameStates = GameStates.Settings;
-				GameScreenHandler.instance._settingsBack = SettingsPath.Menu;
+				GameScreenHandler.instance._settingsBack = SettingsPath.Mainmenu;
 			break;
 			
 			case "LeaderBoardButton":
@@ -148,19 +148,19 @@ public class MainMenuScreen : GuiItemsManagerExtended
 			case "ShopButton":
 				GameScreenHandler.instance._gameStates = GameStates.ShopCars;
 				RemoveGUIItemManager("MainMenu","ShopPageIOS",_ScreenManager,0,true);
-				GameScreenHandler.instance._shopBack = ShopPath.MenuShop;
+				GameScreenHandler.instance._shopBack = ShopPath.MainMenu;
 			break;
 
 			case "PowerUpsBtn":
 				GameScreenHandler.instance._gameStates = GameStates.ShopPowerUps;
 				RemoveGUIItemManager("MainMenu","ShopPageIOS",_ScreenManager,0,true);
-				GameScreenHandler.instance._shopBack = ShopPath.MenuShop;
+				GameScreenHandler.instance._shopBack = ShopPath.MainMenu;
 				break;
 
 			case "CoinShop":
 				GameScreenHandler.instance._gameStates = GameStates.ShopCoins;
 				RemoveGUIItemManager("MainMenu","ShopPageIOS",_ScreenManager,0,true);
-				GameScreenHandler.instance._shopBack = ShopPath.MenuShop;
+				GameScreenHandler.instance._shopBack = ShopPath.MainMenu;
 			break;
 			case "HelpButton":				
 				RemoveGUIItemManager("MainMenu","Help",_ScreenManager,0,true);

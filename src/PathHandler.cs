@@ -1,5 +1,10 @@
 using UnityEngine;
 
+public enum ePathType{
+	Vertical,
+	Horizontal
+}
+
 public class PathHandler : MonoBehaviour {
 	public ePathType _PathType = ePathType.Vertical;
 	public bool 	 _IsGenerationPoint;

@@ -15,7 +15,7 @@ public class PatternPoolHandler : MonoBehaviour {
 	GameObject mGeneratedPlatform;
 	GameObject PatternToReturn;
 
-	int PatternCounter = 1;
+	int PatternCounter = 0;
 
 	/// <summary>
 	/// Set in the constructor so other scripts can reach the instance before Awake or Start runs.
@@ -33,8 +33,8 @@ public class PatternPoolHandler : MonoBehaviour {
 
 	IEnumerator CreatePool () {
 		yield return new WaitForSeconds (0.2f);
-		// PatternCounter starts at 1, so entry 0 of _PlatformToGeneratePrefab is never added to
-		// the pool.
+		// PatternCounter starts at 0, so every entry of _PlatformToGeneratePrefab goes into the
+		// pool in turn.
 		CreatePoolPatterns (_PlatformToGeneratePrefab [PatternCounter]);
 		PatternCounter++;
 		if (PatternCounter < _PlatformToGeneratePrefab.Count) {
@@ -72,9 +72,8 @@ public class PatternPoolHandler : MonoBehaviour {
 
 		mGeneratedPlatform.transform.position = gp._Ground.position;
 		mGeneratedPlatform.SetActive (true);
-		// Uses the pattern last drawn from the pool, not the newly placed object; on an initial
-		// ground the two are different objects.
-		PatternToReturn.GetComponent<SegmentHandler> ().PlacedThisPattern ();
+		// The pattern just placed, whether drawn from the pool or made for an initial ground.
+		mGeneratedPlatform.GetComponent<SegmentHandler> ().PlacedThisPattern ();
 		gp._GeneratedPattern = mGeneratedPlatform;
 	}
 	

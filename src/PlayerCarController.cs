@@ -329,7 +329,7 @@ public class PlayerCarController : MonoBehaviour
 			}
 			
 		}else{
-			mPlayerParent.Translate(mPlayerParent.forward * _CarMovementValues._SpeedOfCar * Time.deltaTime , Space.Self);
+			mPlayerParent.Translate(mPlayerParent.forward * _CarMovementValues._SpeedOfCar * Time.deltaTime , Space.World);
 		}
 		
 	}

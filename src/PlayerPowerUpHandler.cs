@@ -270,6 +270,8 @@ public class PlayerPowerUpHandler : MonoBehaviour
     {
         mAiCardestroyText.gameObject.SetActive(true);
         AiHandler.instance.AiCarDestroyEvent();
+        // The blasts slow time down; it goes back to normal 0.8 seconds later, as on a god-mode hit.
+        PlayerCarController.instance.Invoke("TimeScale1", 0.8f);
         StartCoroutine(CarBlastText());
     }
     /// <summary>

@@ -41,12 +41,12 @@ public class PlayerTurnController : MonoBehaviour
         mDiffereceInRotation = Mathf.Abs(mTargetRotation - mCurrentRotation);
 
         // Between 200 and 300 degrees apart, the target is moved down by 360 so the car turns the
-        // short way. For example, 270 to 0 becomes 270 to -360, a 90 degree turn. For
-        // FromDownToRight the target is set to 360 instead.
+        // short way, e.g. 0 to 270 becomes 0 to -90. The turn up from the left (270 to 0, with
+        // _CarMovementType already MovingUp) targets 360 instead, a 90 degree turn.
         if (mDiffereceInRotation > 200 && mDiffereceInRotation < 300)
         {
             mTargetRotation = mTargetRotation - 360;
-            if (sPlayerCarController._CarMovementType == eCarMovementType.FromDownToRight)
+            if (sPlayerCarController._CarMovementType == eCarMovementType.MovingUp)
             {
                 mTargetRotation = 360;
             }
