@@ -219,7 +219,7 @@ public static class Scenes
     static PlayerCarController BuildCar(GroundPoolHandler groundPool, GameDataHandler gameData, GameObject explosion, PathHandler startRoad)
     {
         GameObject playerCar = Make("Player_Car", Make("Car", null).transform);
-        GameObject parent = Make("mini cooper new", playerCar.transform, 5f, 0.75f, -7f);
+        GameObject parent = Make("mini cooper new", playerCar.transform, 5f, 0.75f, -1f);
         GameObject body = Make("MiniCooperBody", parent.transform);
         Box(body, 1f, 1f, 2f, false, "Player", PlayerLayer);
         Transform rayCheck = Make("RayCheck", body.transform, 0f, 0f, 0.9f).transform;
@@ -240,7 +240,7 @@ public static class Scenes
             tyres[i] = tyre.transform;
         }
 
-        GameObject camera = Make("CameraTrail", null, 5f, 8f, -17f);
+        GameObject camera = Make("CameraTrail", null, 5f, 8f, -11f);
         Make("MainCamera", camera.transform);
         CameraHandler cameraHandler = camera.AddComponent<CameraHandler>();
         cameraHandler._PlayerCar = body.transform;
@@ -265,6 +265,7 @@ public static class Scenes
             _SwipeThreshold = 50,
         };
         controller._CarMovementType = eCarMovementType.MovingUp;
+        controller._CarPositionType = eCarPositionType.OnPath;
         controller._LaneState = eLaneState.Lane1;
         controller._CurrentPathHandler = startRoad;
         controller._Tyres = tyres;
@@ -437,10 +438,18 @@ public static class Scenes
         return new WayPoint { _WayPoint = junction.transform, _TurnToTake = turn };
     }
 
+    /// <summary>A pooled pattern: it rests where the pool keeps its copies, far below the ground.</summary>
+    static GameObject Pooled(string name, out JunctionHandler[] j)
+    {
+        GameObject root = RoadGrid(name, out j);
+        root.transform.position = new Vector3(0f, -100f, 0f);
+        return root;
+    }
+
     /// <summary>Traffic circling all four junctions; coins on the lower road.</summary>
     static GameObject PatternLoop()
     {
-        GameObject root = RoadGrid("PatternLoop", out JunctionHandler[] j);
+        GameObject root = Pooled("PatternLoop", out JunctionHandler[] j);
         SegmentHandler segment = root.GetComponent<SegmentHandler>();
         segment._WayPatterns.Add(Route(root.transform, -5f, -8f, eTurnToTake.IsUp,
             Point(j[0], eTurnToTake.IsRight), Point(j[1], eTurnToTake.IsUp), Point(j[2], eTurnToTake.IsLeft), Point(j[3], eTurnToTake.IsDown), Point(j[0], eTurnToTake.IsRight)));
@@ -452,7 +461,7 @@ public static class Scenes
     /// <summary>Traffic going to and fro on the lower road; the upper right junction has no right exit.</summary>
     static GameObject PatternShuttle()
     {
-        GameObject root = RoadGrid("PatternShuttle", out JunctionHandler[] j);
+        GameObject root = Pooled("PatternShuttle", out JunctionHandler[] j);
         SegmentHandler segment = root.GetComponent<SegmentHandler>();
         segment._WayPatterns.Add(Route(root.transform, -8f, -5f, eTurnToTake.IsRight,
             Point(j[0], eTurnToTake.IsRight), Point(j[1], eTurnToTake.IsLeft), Point(j[0], eTurnToTake.IsRight)));
@@ -465,7 +474,7 @@ public static class Scenes
     /// <summary>A wall across the left road; the exits into it are closed.</summary>
     static GameObject PatternDeadEnd()
     {
-        GameObject root = RoadGrid("PatternDeadEnd", out JunctionHandler[] j);
+        GameObject root = Pooled("PatternDeadEnd", out JunctionHandler[] j);
         SegmentHandler segment = root.GetComponent<SegmentHandler>();
         Wall(root.transform, -5f, 0f);
         j[0]._IsUpTurnEnabled = false;
@@ -482,7 +491,7 @@ public static class Scenes
         GameObject root = RoadGrid("InitGround", out JunctionHandler[] j);
         SegmentHandler segment = root.GetComponent<SegmentHandler>();
         Wall(root.transform, 5f, -9.5f);
-        Points(segment._CoinWayPoints._WayPointArr, 5f, -3f, 5f, -1f, 5f, 1f);
+        Points(segment._CoinWayPoints._WayPointArr, 5f, 1.5f, 5f, 2.5f);
         Points(segment._MagicBoxWayPoints._WayPointArr, 5f, 8f);
         return root;
     }

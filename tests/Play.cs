@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Ways into the game for the tests: through the start's scenes, or a scene of one's own.</summary>
+static class Play
+{
+    public static void Launch()
+    {
+        Player.Launch();
+        Runtime.LogToConsole = false;
+    }
+
+    /// <summary>Launches and waits until the main menu has come in.</summary>
+    public static void ToMenu()
+    {
+        Launch();
+        Player.Wait(3.5f);
+    }
+
+    /// <summary>From the menu's Play button to a run under way; before runs first, on the menu.</summary>
+    public static void StartRun(Action before = null)
+    {
+        ToMenu();
+        before?.Invoke();
+        Player.Click("PlayButton");
+        Assert.True(Until(() => GameHandler.instance._GameState == eGameState.Playing, 2f));
+        Runtime.Step();
+    }
+
+    /// <summary>Builds a scene of the test's own and loads it: fields set before Awake, as in a scene.</summary>
+    public static void Scene(Action build)
+    {
+        Launch();
+        Runtime.RegisterScene(9, build);
+        Runtime.LoadScene(9);
+    }
+
+    public static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>()[0];
+    }
+
+    public static Transform Car { get { return PlayerCarController.instance.transform; } }
+
+    /// <summary>Runs frames until the condition holds; false when it doesn't within the seconds.</summary>
+    public static bool Until(Func<bool> condition, float seconds)
+    {
+        for (int i = 0; i < seconds * 60f; i++)
+        {
+            if (condition()) return true;
+            Runtime.Step();
+        }
+        return condition();
+    }
+
+    /// <summary>A drag of the mouse by (dx, dy) pixels over three frames.</summary>
+    public static void Drag(float dx, float dy)
+    {
+        Vector3 start = new Vector3(400f, 300f, 0f), end = start + new Vector3(dx, dy, 0f);
+        Runtime.SetMouse(true, true, false, start);
+        Runtime.Step();
+        Runtime.SetMouse(false, true, false, (start + end) * 0.5f);
+        Runtime.Step();
+        Runtime.SetMouse(false, false, true, end);
+        Runtime.Step();
+    }
+
+    public static void NoErrors()
+    {
+        Assert.Empty(Runtime.Exceptions);
+    }
+}
