@@ -38,9 +38,27 @@ static class Play
         Runtime.LoadScene(9);
     }
 
-    public static T Find<T>() where T : UnityEngine.Object
+    public static string Text(string name)
     {
-        return UnityEngine.Object.FindObjectsOfType<T>()[0];
+        return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    public static bool Shown(string name)
+    {
+        return GameObject.Find(name) != null;
+    }
+
+    /// <summary>How many requests the native side got that start so.</summary>
+    public static int Sent(string request)
+    {
+        return NativeBridge.Requests.FindAll(r => r.StartsWith(request)).Count;
+    }
+
+    /// <summary>Clicks and waits while the screens swap and animate in.</summary>
+    public static void Open(string button)
+    {
+        Assert.True(Player.Click(button), button);
+        Player.Wait(0.6f);
     }
 
     public static Transform Car { get { return PlayerCarController.instance.transform; } }
