@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public virtual string name { get { return mName; } set { mName = value; } }
 
-        public int GetInstanceID() { return mId; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool IsNull(Object o) { return o is null || o.mDestroyed; }
@@ -245,7 +243,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return mEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

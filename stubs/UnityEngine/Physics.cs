@@ -66,8 +66,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider mCollider;
-        public Vector3 point;
-        public float distance;
         public Collider collider { get { return mCollider; } }
         public Transform transform { get { return mCollider is null ? null : mCollider.transform; } }
     }
@@ -100,7 +98,7 @@ namespace UnityEngine
                 if (d.HasValue && d.Value <= best)
                 {
                     best = d.Value;
-                    hitInfo = new RaycastHit { mCollider = col, distance = d.Value, point = origin + dir * d.Value };
+                    hitInfo = new RaycastHit { mCollider = col };
                 }
             }
             return !(hitInfo.mCollider is null);
@@ -143,7 +141,7 @@ namespace UnityEngine
                     Vector3 gap = new Vector3(Math.Max(0f, Math.Max(min.x - p.x, p.x - max.x)), Math.Max(0f, Math.Max(min.y - p.y, p.y - max.y)), Math.Max(0f, Math.Max(min.z - p.z, p.z - max.z)));
                     if (gap.magnitude <= radius)
                     {
-                        hits.Add(new RaycastHit { mCollider = col, distance = along, point = p });
+                        hits.Add(new RaycastHit { mCollider = col });
                         break;
                     }
                 }

@@ -70,11 +70,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
+        /// <summary>No sound is made: the source keeps its clip and volume.</summary>
+        public void Play() { }
 
-        public void Play() { isPlaying = !(clip is null); }
-
-        /// <summary>No sound is made; the source's own clip is left as it is.</summary>
         public void PlayOneShot(AudioClip clip) { }
     }
 }

@@ -13,27 +13,22 @@ namespace UnityEngine
         public static float time { get { return (float)sTime; } }
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get; private set; }
         public static float timeScale { get { return sTimeScale; } set { sTimeScale = value; } }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * sTimeScale;
             smoothDeltaTime = deltaTime;
             sTime += deltaTime;
             realtimeSinceStartup += dt;
-            frameCount++;
         }
 
         internal static void Reset()
         {
             sTime = 0;
             sTimeScale = 1f;
-            deltaTime = smoothDeltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
-            frameCount = 0;
+            deltaTime = smoothDeltaTime = realtimeSinceStartup = 0f;
         }
     }
 

@@ -95,7 +95,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
@@ -120,8 +119,6 @@ namespace UnityEngine
         public int childCount { get { return mChildren.Count; } }
 
         public Transform GetChild(int index) { return mChildren[index]; }
-
-        public int GetSiblingIndex() { return mParent is null ? 0 : mParent.mChildren.IndexOf(this); }
 
         public void SetSiblingIndex(int index)
         {

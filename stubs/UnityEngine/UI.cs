@@ -1,52 +1,38 @@
 // Stand-in for Unity's UI: Text, Image, Selectable, Button, Toggle, Scrollbar and ScrollRect,
 // the event-system interfaces and UnityEvent. Nothing is drawn: the components keep their values,
-// and a click reaches a Button's listeners and the IPointerClickHandler components.
+// and a click reaches the calls a scene wired to a Button and the IPointerClickHandler components.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
-    /// <summary>A call stored in the scene: a method of a target, with one argument where it takes one.</summary>
+    /// <summary>A call stored in the scene: a method of a target that takes no argument.</summary>
     [Serializable]
     public class PersistentCall
     {
         public Object target;
         public string method;
-        public float argument;
     }
 
     [Serializable]
     public class UnityEvent
     {
         public List<PersistentCall> mCalls = new List<PersistentCall>();
-        [NonSerialized]
-        List<UnityAction> mListeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { mListeners.Add(call); }
-
-        public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
 
         /// <summary>What the inspector does when a scene wires a button: the call is cloned with the object.</summary>
-        public void AddPersistentListener(Object target, string method, float argument = 0f)
+        public void AddPersistentListener(Object target, string method)
         {
-            mCalls.Add(new PersistentCall { target = target, method = method, argument = argument });
+            mCalls.Add(new PersistentCall { target = target, method = method });
         }
 
         public void Invoke()
         {
             foreach (PersistentCall call in mCalls.ToArray())
             {
-                if (!call.target) continue;
-                MethodInfo m = call.target.GetType().GetMethod(call.method);
-                ParameterInfo[] ps = m.GetParameters();
-                m.Invoke(call.target, ps.Length == 0 ? null : new[] { Convert.ChangeType(call.argument, ps[0].ParameterType) });
+                if (call.target) call.target.GetType().GetMethod(call.method, Type.EmptyTypes).Invoke(call.target, null);
             }
-            foreach (UnityAction a in mListeners.ToArray()) a();
         }
     }
 }
