@@ -9,6 +9,7 @@ public class Ai_FollowCarHandler : Ai_Car
 	public GameObject _ParticleAtCollision;
 	private Transform mCarTransform;
 	private Transform mLastJunction;
+	private static readonly float[] mHeadings = { 0, 180, 270, 90 };
 
 	void Start()
 	{
@@ -80,28 +81,14 @@ public class Ai_FollowCarHandler : Ai_Car
 		return vExit;
 	}
 
+	/// <summary>
+	/// eTurnToTake and eCarMovementType list the directions in the same order: up, down, left, right.
+	/// </summary>
 	void TurnTo(eTurnToTake pTurn)
 	{
 		_CaTurnType = pTurn;
-		switch (pTurn)
-		{
-		case eTurnToTake.IsUp:
-			_CarMovementType = eCarMovementType.MovingUp;
-			mCarTransform.eulerAngles = new Vector3(0, 0, 0);
-			break;
-		case eTurnToTake.IsDown:
-			_CarMovementType = eCarMovementType.MovingDown;
-			mCarTransform.eulerAngles = new Vector3(0, 180, 0);
-			break;
-		case eTurnToTake.IsRight:
-			_CarMovementType = eCarMovementType.MovingRight;
-			mCarTransform.eulerAngles = new Vector3(0, 90, 0);
-			break;
-		case eTurnToTake.IsLeft:
-			_CarMovementType = eCarMovementType.MovingLeft;
-			mCarTransform.eulerAngles = new Vector3(0, 270, 0);
-			break;
-		}
+		_CarMovementType = (eCarMovementType)pTurn;
+		mCarTransform.eulerAngles = new Vector3(0, mHeadings[(int)pTurn], 0);
 	}
 
 	void SpeedUpEvent()
