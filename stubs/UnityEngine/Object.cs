@@ -55,7 +55,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = copy as Transform ?? (copy as GameObject)?.transform ?? (copy as Component).transform;
+            Transform t = (copy as GameObject)?.transform ?? (copy as Component).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;

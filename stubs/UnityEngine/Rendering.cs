@@ -1,6 +1,5 @@
 // Stand-in for Unity's rendering and audio components. Nothing is drawn or played: they keep
 // their values (materials, meshes, renderer settings, clips and volume).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering

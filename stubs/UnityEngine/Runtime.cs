@@ -408,12 +408,8 @@ namespace UnityEngine
             go.tag = src.tag;
             go.layer = src.layer;
             go.mActiveSelf = src.mActiveSelf;
+            if (!(parent is null)) go.transform.parent = parent;
             go.transform.CopyLocal(src.transform);
-            if (!(parent is null))
-            {
-                go.transform.parent = parent;
-                go.transform.CopyLocal(src.transform);
-            }
             map[src] = go;
             map[src.transform] = go.transform;
             foreach (Component c in src.mComponents)
