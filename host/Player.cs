@@ -13,10 +13,12 @@ public static class Player
 {
     static int sShownRequests;
 
-    /// <summary>Clears the engine and loads scene 0, as launching the game does.</summary>
-    public static void Launch()
+    /// <summary>Clears the engine and loads scene 0, as launching the game does; with tutorial, the
+    /// game scene plays the tutorial.</summary>
+    public static void Launch(bool tutorial = false)
     {
         Runtime.Reset();
+        Scenes.TutorialMode = tutorial;
         GuiHandler.LoadType = 0;
         NativeBridge.Requests.Clear();
         NativeBridge.Paid = false;

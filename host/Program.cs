@@ -3,15 +3,16 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Plays the game with no window: loads scene 0, then reads one command a line (click NAME,
+/// Plays the game with no window: loads scene 0 (with the argument "tutorial", the game scene plays
+/// the tutorial), then reads one command a line (click NAME,
 /// key escape, swipe left|right|up|down, wait SECONDS, show) until the input ends or the game quits.
 /// Scripts' Debug.Log lines go to standard error.
 /// </summary>
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
-        Player.Launch();
+        Player.Launch(Array.IndexOf(args, "tutorial") >= 0);
         string line;
         while (!Runtime.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -18,6 +18,10 @@ public static class Scenes
     const int TileSize = 20;
     static readonly int[,] Neighbours = { { -1, -1 }, { 0, -1 }, { 1, -1 }, { -1, 0 }, { 1, 0 }, { -1, 1 }, { 0, 1 }, { 1, 1 } };
 
+    /// <summary>The game scene's saved value of GameHandler._IsTutorialMode: each load of scene 1
+    /// plays the tutorial from the menu's Play button while it is set.</summary>
+    public static bool TutorialMode;
+
     public static void Register()
     {
         Runtime.RegisterScene(0, BuildLoadingScene);
@@ -129,6 +133,7 @@ public static class Scenes
         BuildSounds();
 
         GameHandler gameHandler = Make("GameHandler", null).AddComponent<GameHandler>();
+        gameHandler._IsTutorialMode = TutorialMode;
         GameDataHandler gameData = Make("GameDataHandler", null).AddComponent<GameDataHandler>();
 
         GameObject explosion = Effect("Explosion", 1.5f);
@@ -168,7 +173,7 @@ public static class Scenes
         GuiHandler gui = Make("GuiHandler", null).AddComponent<GuiHandler>();
         gui._ScreenManager = Make("ScreenManager", null).transform;
         gui._ScrGameDataHandler = gameData;
-        gui._ScreenPrefabs = new[] { MainMenu(), LoadingScreen(), GamePlay(), Pause(), GameOver(), Settings("SettingPanel", true), Settings("SettingPanelNormal", false), Shop(), Help() };
+        gui._ScreenPrefabs = new[] { MainMenu(), LoadingScreen(), GamePlay(), Pause(), GameOver(), Settings("SettingPanel", true), Settings("SettingPanelNormal", false), Shop(), Help(gui) };
     }
 
     static void BuildSounds()
@@ -728,9 +733,9 @@ public static class Scenes
         return button;
     }
 
-    /// <summary>Pages that snap as they scroll, their page toggles, and buttons wired to
-    /// ScrollSnap's and MoveContent's calls.</summary>
-    static GameObject Help()
+    /// <summary>Pages that snap as they scroll, their page toggles, buttons wired to ScrollSnap's and
+    /// MoveContent's calls, and a back button wired to GuiHandler's reload onto the menu.</summary>
+    static GameObject Help(GuiHandler gui)
     {
         GameObject root = Runtime.Prefab("Help");
         ScrollRect scroll = root.AddComponent<ScrollRect>();
@@ -754,6 +759,7 @@ public static class Scenes
         WiredButton(root.transform, "PrevButton", snap, "PrevScreenCommand");
         WiredButton(root.transform, "MoveRightButton", mover, "MoveContentRight");
         WiredButton(root.transform, "MoveLeftButton", mover, "MoveContentLeft");
+        WiredButton(root.transform, "BackButton", gui, "RestartGameEvent");
         return root;
     }
 

@@ -7,23 +7,24 @@ using Xunit;
 /// <summary>Ways into the game for the tests: through the start's scenes, or a scene of one's own.</summary>
 static class Play
 {
-    public static void Launch()
+    public static void Launch(bool tutorial = false)
     {
-        Player.Launch();
+        Player.Launch(tutorial);
         Runtime.LogToConsole = false;
     }
 
     /// <summary>Launches and waits until the main menu has come in.</summary>
-    public static void ToMenu()
+    public static void ToMenu(bool tutorial = false)
     {
-        Launch();
+        Launch(tutorial);
         Player.Wait(3.5f);
     }
 
-    /// <summary>From the menu's Play button to a run under way; before runs first, on the menu.</summary>
-    public static void StartRun(Action before = null)
+    /// <summary>From the menu's Play button to a run under way; before runs first, on the menu.
+    /// With tutorial, the game scene is loaded as the start's "tutorial" argument loads it.</summary>
+    public static void StartRun(Action before = null, bool tutorial = false)
     {
-        ToMenu();
+        ToMenu(tutorial);
         before?.Invoke();
         Player.Click("PlayButton");
         Assert.True(Until(() => GameHandler.instance._GameState == eGameState.Playing, 2f));

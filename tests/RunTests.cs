@@ -227,7 +227,7 @@ public class RunTests
     [Fact]
     public void TheTutorialGatesSwipesRevivesAndEnds()
     {
-        Play.StartRun(() => GameHandler.instance._IsTutorialMode = true);
+        Play.StartRun(tutorial: true);
         PlayerCarController car = PlayerCarController.instance;
         Assert.Empty(PatternPoolHandler.instance._PatternsPlaced);
         Assert.True(Play.Shown("Tutorial_1(Clone)"));

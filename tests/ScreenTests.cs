@@ -222,6 +222,8 @@ public class ScreenTests
         Assert.Equal(-11.9f, content.position.x, 4);
         Player.Click("MoveLeftButton");
         Assert.Equal(0f, content.position.x, 4);
+        Player.Click("BackButton");
+        Assert.True(Play.Until(() => Play.Shown("MainMenu") && !Play.Shown("Help"), 2f));
         Play.NoErrors();
     }
 
