@@ -490,12 +490,15 @@ public static class Scenes
     }
 
     /// <summary>The start: coins ahead of the car, a mystery box past the first junction, and a wall
-    /// behind the car.</summary>
+    /// behind the car, across the right road between two junctions whose exits into it are closed,
+    /// so the pool can hand the pattern out anywhere.</summary>
     static GameObject InitGround()
     {
         GameObject root = RoadGrid("InitGround", out JunctionHandler[] j);
         SegmentHandler segment = root.GetComponent<SegmentHandler>();
-        Wall(root.transform, 5f, -9.5f);
+        Wall(root.transform, 5f, -3.5f);
+        j[1]._IsUpTurnEnabled = false;
+        j[2]._IsDownTurnEnabled = false;
         Points(segment._CoinWayPoints._WayPointArr, 5f, 1.5f, 5f, 2.5f);
         Points(segment._MagicBoxWayPoints._WayPointArr, 5f, 8f);
         return root;

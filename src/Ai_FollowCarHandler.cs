@@ -111,10 +111,17 @@ public class Ai_FollowCarHandler : Ai_Car
 		_CarMovementValues._SpeedOfCar = 3;
 	}
 
-	/// <summary>
-	/// Blows up and leaves AiHandler through DestroyFollowAI, so its follow-car count stays right.
-	/// </summary>
 	public override void OnDestroyCall()
+	{
+		Instantiate(_ParticleAtCollision, transform.position, Quaternion.identity);
+		Leave();
+	}
+
+	/// <summary>
+	/// Drops its AiHandler subscriptions and leaves through DestroyFollowAI, so the follow-car count
+	/// stays right: when it blows up, or when the pattern it started on goes.
+	/// </summary>
+	public void Leave()
 	{
 		base.OnDestroyCall();
 		AiHandler.instance.SpeedUp -= SpeedUpEvent;
@@ -122,7 +129,6 @@ public class Ai_FollowCarHandler : Ai_Car
 		AiHandler.instance.EnemyFreez -= EnemyFreezEvent;
 		AiHandler.instance.Normal -= NormalEvent;
 		_AiCarState = eAiCarState.Destroying;
-		Instantiate(_ParticleAtCollision, transform.position, Quaternion.identity);
 		AiHandler.instance.DestroyFollowAI(gameObject);
 	}
 }

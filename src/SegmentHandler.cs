@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The script on each road pattern. Once the pattern stands on its ground it gets its traffic, its
-/// coins and a mystery box; it loses them when it goes back to the pool.
+/// coins and a mystery box; it loses them, and the follow cars that started on it, when it goes
+/// back to the pool.
 /// </summary>
 public class SegmentHandler : MonoBehaviour {
 	public List<WayPattern> _WayPatterns = new List<WayPattern>();
@@ -48,6 +49,12 @@ public class SegmentHandler : MonoBehaviour {
 			Destroy(mCreatedObjects[i]);
 		}
 		mCreatedObjects.Clear();
+		// The follow cars that started on this pattern go with it.
+		foreach (Ai_FollowCarHandler vFollowCar in FindObjectsOfType<Ai_FollowCarHandler>()) {
+			if (vFollowCar._CurrentSegment == this && vFollowCar._AiCarState != eAiCarState.Destroying) {
+				vFollowCar.Leave();
+			}
+		}
 	}
 
 	/// <summary>

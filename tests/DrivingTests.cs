@@ -74,17 +74,17 @@ public class DrivingTests
     }
 
     /// <summary>
-    /// Round the first tile's four junctions one way, a reverse, then round them the other way: the
-    /// eight turns, each ending on the crossing road with the new heading after sweeping 90 degrees.
+    /// Round the four junctions ahead of the start one way, a reverse, then round them the other way:
+    /// the eight turns, each ending on the crossing road with the new heading after sweeping 90 degrees.
     /// </summary>
     [Fact]
     public void EveryTurnEndsOnTheNewRoadAfterANinetyDegreeSweep()
     {
-        Play.StartRun(() => AiHandler.instance._CreateFollowAi = false);
+        Play.StartRun(() => AiHandler.instance._CreateFollowAi = AiHandler.instance._CreateAi = false);
         (string swipe, float x, float z, float heading)[] turns =
         {
-            ("left", 5f, 5f, 270f), ("down", -5f, 5f, 180f), ("right", -5f, -5f, 90f), ("up", 5f, -5f, 0f),
-            ("left", 5f, -5f, 270f), ("up", -5f, -5f, 0f), ("right", -5f, 5f, 90f), ("down", 5f, 5f, 180f),
+            ("left", 5f, 15f, 270f), ("down", -5f, 15f, 180f), ("right", -5f, 5f, 90f), ("up", 5f, 5f, 0f),
+            ("left", 5f, 5f, 270f), ("up", -5f, 5f, 0f), ("right", -5f, 15f, 90f), ("down", 5f, 15f, 180f),
         };
         for (int i = 0; i < turns.Length; i++)
         {

@@ -56,7 +56,7 @@ public class RunTests
         z = Parent.position.z;
         Player.Wait(1f);
         Assert.Equal(z, Parent.position.z);
-        Assert.True(z > -9f + 0.9f);
+        Assert.True(z > -3f + 0.9f);
         Assert.Equal(eGameState.Playing, GameHandler.instance._GameState);
         Play.NoErrors();
     }

@@ -40,11 +40,13 @@ public class TrafficTests
     }
 
     /// <summary>Every 7 seconds one follow car more while fewer run than the run time asks for
-    /// (2 from 5 s, 3 from 20, 5 from 40, 7 from 60 on), each on a junction over 13 units away.</summary>
+    /// (2 from 5 s, 3 from 20, 5 from 40, 7 from 60 on), each on a junction over 13 units away;
+    /// those whose pattern goes back to the pool leave with it, and new ones come.</summary>
     [Fact]
     public void FollowCarsAppearAsTheRunGoesOn()
     {
         Play.ToMenu();
+        AiHandler.instance._CreateAi = false;
         AiHandler.instance._NoOfFollowAi = 10;
         AiHandler.instance._FollowAiCarPrefab.GetComponent<Ai_Car>()._CarMovementValues._SpeedOfCar = 0f;
         Player.Click("PlayButton");
@@ -61,6 +63,16 @@ public class TrafficTests
         List<Ai_FollowCarHandler> cars = All<Ai_FollowCarHandler>(c => true);
         Assert.Equal(7, cars.Count);
         Assert.All(cars, c => Assert.True((c.transform.position - player).magnitude > 13f));
+
+        List<Ai_FollowCarHandler> behind = cars.FindAll(c => c._CurrentSegment.transform.position.z < -10f);
+        Assert.NotEmpty(behind);
+        Play.Car.parent.position += new Vector3(0f, 0f, 20f);
+        Runtime.Run(1.1f);
+        Assert.All(behind, c => Assert.True(c == null));
+        Assert.Equal(7 - behind.Count, AiHandler.instance._FollowAiCount);
+        Assert.Equal(7 - behind.Count, All<Ai_FollowCarHandler>(c => true).Count);
+        Runtime.Run(7f);
+        Assert.Equal(8 - behind.Count, AiHandler.instance._FollowAiCount);
         Play.NoErrors();
     }
 
@@ -68,6 +80,7 @@ public class TrafficTests
     public void AFollowCarTakesTheExitTowardThePlayer()
     {
         Play.StartRun(() => AiHandler.instance._NoOfFollowAi = 1);
+        Assert.True(Play.Until(() => Play.Car.position.z > 6f, 2f));
         PlayerCarController.instance._CarMovementValues._SpeedOfCar = 0f;
         JunctionHandler start = All<JunctionHandler>(j => j.transform.position == new Vector3(-5f, 0f, -5f))[0];
         Ai_FollowCarHandler car = AiHandler.instance.CreateFollowAI().GetComponent<Ai_FollowCarHandler>();
