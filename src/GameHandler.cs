@@ -38,9 +38,14 @@ public class GameHandler : MonoBehaviour
 		instance = this;
 	}
 
+	/// <summary>
+	/// A run starts with its saved coins at 0; they stay until the next run, so every showing of the
+	/// game over screen reads the same.
+	/// </summary>
 	public void StartGame()
 	{
 		_GameState = eGameState.Playing;
+		DataHandlerScript.instance.SetCurrentCoins(0);
 		if (GameCommenceEvent != null)
 		{
 			GameCommenceEvent();

@@ -141,15 +141,6 @@ public class GameOverScreen : GuiItemsManagerExtended
 			
 			
 		}
-	/// <summary>
-	/// Run coins are cleared whenever the screen is disabled, so GetCurrentCoins must be read in
-	/// Start before this runs.
-	/// </summary>
-	void OnDisable ()
-	{
-		_dataHandler.SetCurrentCoins(0);
-	}
-
 	public override void OnSelectedEvent(GUIItem pItem)
 	{
 		// Clicks during entry or exit animation are ignored, so a second tap cannot start two

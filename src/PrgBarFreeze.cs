@@ -13,8 +13,8 @@ public class PrgBarFreeze : MonoBehaviour
     private float currentAmount;///we can set the Width for Loading bar here in float.
     [SerializeField]
     private int PowerUpTime;// Here the time for the Powerups are shown
-    // Use this for initialization
-    void Start()
+    // Reads the full time each time the panel is switched on, so every pickup starts full.
+    void OnEnable()
     {
         // The full time is read again in Update as the divisor, so a value of 0 makes the fill
         // divide by zero.

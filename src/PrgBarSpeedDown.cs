@@ -12,8 +12,8 @@ public class PrgBarSpeedDown : MonoBehaviour
     private float currentAmount;///we can set the Width for Loading bar here in float.
     [SerializeField]
     private int PowerUpTime;// Here the time for the Powerups are shown
-    // Use this for initialization
-    void Start()
+    // Reads the full time each time the panel is switched on, so every pickup starts full.
+    void OnEnable()
     {
         currentAmount = PlayerPowerUpHandler.instance._iTimeForSpeedDown;
         

@@ -13,8 +13,8 @@ public class PrgBarSpeedUp : MonoBehaviour
     [SerializeField]
     private int PowerUpTime;///how much time the powerUp can work
 
-    // Use this for initialization
-    void Start()
+    // Reads the full time each time the panel is switched on, so every pickup starts full.
+    void OnEnable()
     {
         currentAmount = PlayerPowerUpHandler.instance._iTimeForSpeedUp;
     }

@@ -12,8 +12,8 @@ public class ProgressbarScriptGod : MonoBehaviour
     private float currentAmount;///we can set the Width for Loading bar here in float.
     [SerializeField]
     private int PowerUpTime;/// The time after which the powerUp Ends
-    // Use this for initialization
-    void Start()
+    // Reads the full time each time the panel is switched on, so every pickup starts full.
+    void OnEnable()
     {
         currentAmount = PlayerPowerUpHandler.instance._iTimeForGodMode;///the total time for the god powerUp
     }

@@ -100,6 +100,7 @@ public class RunTests
         }
         PickUp("SpeedUp");
         Assert.True(Play.Shown("SpeedShield2"));
+        Assert.Equal("9", Play.Text("SpeedUpPanel/Seconds"));
         PickUp("Freezer");
         Assert.True(Play.Shown("FogEffect"));
         PickUp("GodMode");
@@ -149,6 +150,8 @@ public class RunTests
 
         Play.Open("SettingsButton");
         Play.Open("BackButton");
+        Assert.Equal("Looted Gold  2", Play.Text("CoinsText"));
+        Assert.Equal("Score  " + score, Play.Text("CurrentScoreText"));
         Play.Open("ShopButton");
         Assert.True(Play.Shown("CarsPanel"));
         Player.Escape();
@@ -173,7 +176,7 @@ public class RunTests
     }
 
     /// <summary>Pause stops the game; resume goes on where it stopped with the saved timers shown,
-    /// restart begins a new run at once and home goes to the menu.</summary>
+    /// restart begins a new run at once, counting its own coins, and home goes to the menu.</summary>
     [Fact]
     public void PauseResumesRestartsOrGoesHome()
     {
@@ -198,6 +201,7 @@ public class RunTests
         Play.Open("Restart");
         Assert.Equal(1, GuiHandler.LoadType);
         Assert.True(Play.Until(() => GameHandler.instance._GameState == eGameState.Playing, 1f));
+        Assert.Equal(0, DataHandlerScript.instance.GetCurrentCoins());
         Assert.Equal(0, PlayerPrefs.GetInt("PauseActive"));
         Player.Wait(0.3f);
 
