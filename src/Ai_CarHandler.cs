@@ -222,10 +222,12 @@ public class Ai_CarHandler : Ai_Car
 
 	private void  DestroyCall (){
 		// Restarts the path from index 0 via ChangeWayPoint, which moves to index 1, so the car
-		// loops its waypoints instead of stopping.
+		// loops its waypoints instead of stopping. A path of one waypoint has no index 1: its car
+		// drives straight on toward the destination.
 		mWayPointIndex = 0 ;
 		_AiCarState = eAiCarState.Moving ;
-		ChangeWayPoint() ;
+		if (_WayPoints.Count > 1)
+			ChangeWayPoint() ;
 	}
 
 

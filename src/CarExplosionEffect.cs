@@ -21,7 +21,7 @@ public class CarExplosionEffect : MonoBehaviour
     void Update()
     {
         // spinning the debris around the x axis
-        transform.Rotate(Vector3.left * 10000f * Time.deltaTime);
+        transform.Rotate(Vector3.left * spinSpeed * Time.deltaTime);
 
         // moving the debris up with a speed that keeps dropping, so it falls back down
         transform.Translate(Vector3.up * mSpeed * Time.smoothDeltaTime, Space.World);

@@ -104,6 +104,10 @@ public class PatternPoolHandler : MonoBehaviour {
 	public void CreateNormalTutorialPatterns (GroundPart gp) {
 		// Only this tile takes the first pooled pattern instead of a random one.
 		if (gp._Ground.name == "GroundSegment2") {
+			// A tile laid again first hands its old pattern back to the pool, as CreateNewPatterns does.
+			if (gp._GeneratedPattern != null) {
+				DestoryPattern (gp._GeneratedPattern);
+			}
 			mGeneratedPlatform = PlaceNewPattern(1);
 			mGeneratedPlatform.transform.position = gp._Ground.position;
 			mGeneratedPlatform.SetActive (true);

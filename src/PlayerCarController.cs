@@ -123,6 +123,8 @@ public class PlayerCarController : MonoBehaviour
 		sGamehandler=GameHandler.instance;
 		mPlayerCar=transform;
 		mPlayerParent=transform.parent;
+		mCarLocalPosition=mPlayerCar.localPosition;
+		mCarLocalRotation=mPlayerCar.localRotation;
 		
 		sTurnController=GetComponent<PlayerTurnController>();
 		sLaneController=GetComponent<PlayerLaneController>();
@@ -154,6 +156,8 @@ public class PlayerCarController : MonoBehaviour
 	public float spinSpeed = 10000f;
 	
 	float mSpeed = 18f;
+	Vector3 mCarLocalPosition;
+	Quaternion mCarLocalRotation;
 	
 	private DataHandlerScript _dataHandler;
 	public PlayerPowerUpHandler _PlayerPowerUpHandler;
@@ -666,6 +670,12 @@ public class PlayerCarController : MonoBehaviour
 		
 		_CurrentJunctionHandler=null;
 		_CarMovementState=eCarMovementState.ForwardMovement;
+
+		// A crash into traffic ends its spin and rise, and the car sits upright on its parent again.
+		_carCollision=false;
+		mSpeed=18f;
+		mPlayerCar.localPosition=mCarLocalPosition;
+		mPlayerCar.localRotation=mCarLocalRotation;
 
 		mPlayerParent.position=wp._Position;
 		mPlayerParent.eulerAngles=wp._DirAngle;

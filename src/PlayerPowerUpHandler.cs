@@ -43,6 +43,10 @@ public class PlayerPowerUpHandler : MonoBehaviour
     Text mAiCarFreezTimerText;
     Text mAiCardestroyText;
     Text mCollectableText;
+    // The texts' own scales, kept when they are handed in, so an animation that starts while
+    // another runs grows from these and not from an enlarged scale.
+    Vector3 mV3CarBlastText;
+    Vector3 mV3TextScale;
     void Start()
     {
         // The last handler to start becomes the static instance.
@@ -192,13 +196,10 @@ public class PlayerPowerUpHandler : MonoBehaviour
     }
     /// <summary>
     /// Grows the text to 1.2, 1.4 and then 1.6 times its size in 0.1 s steps. It holds for 0.5 s,
-    /// then restores the scale captured at the start and hides the text.
+    /// then restores the scale it was handed in with and hides the text.
     /// </summary>
     IEnumerator CarBlastText()
     {
-        // The scale is captured when the coroutine starts. If a second blast starts mid-animation,
-        // it captures an enlarged scale.
-        Vector3 mV3CarBlastText = mAiCardestroyText.gameObject.transform.localScale;
         yield return new WaitForSeconds(0.1f);
         mAiCardestroyText.gameObject.transform.localScale = 1.2f * mV3CarBlastText;
         yield return new WaitForSeconds(0.1f);
@@ -211,7 +212,6 @@ public class PlayerPowerUpHandler : MonoBehaviour
     }
     IEnumerator CoinCollector()
     {
-        Vector3 mV3TextScale = mCollectableText.gameObject.transform.localScale;
         yield return new WaitForSeconds(0.2f);
         mCollectableText.gameObject.transform.localScale = 1.2f * mV3TextScale;
         yield return new WaitForSeconds(0.2f);
@@ -466,6 +466,8 @@ public class PlayerPowerUpHandler : MonoBehaviour
     {
         mAiCardestroyText = AiCarDestroyText;
         mCollectableText = CollectableText;
+        mV3CarBlastText = mAiCardestroyText.transform.localScale;
+        mV3TextScale = mCollectableText.transform.localScale;
         mCollectableText.gameObject.SetActive(false);
         mAiCardestroyText.gameObject.SetActive(false);
     }

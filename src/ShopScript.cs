@@ -82,7 +82,7 @@ public class ShopScript : GuiItemsManagerExtended
             RemoveGUIItemManager("ShopPageIOS", "MainMenu", _ScreenManager, 0, true, 0);
             GameScreenHandler.instance._gameStates = GameStates.MainMenu;
         }
-        else if (Input.GetKeyUp(KeyCode.Escape) && NotEnoughCoinsPopUp == false && GameScreenHandler.instance._shopBack == ShopPath.MainMenu && CarPurchasePanel.active == true)
+        else if (Input.GetKeyUp(KeyCode.Escape) && NotEnoughCoinsPopUp == false && CarPurchasePanel.active == true)
         {
             CarPurchasePanel.SetActive(false);
             Car1 = false; Car2 = false; Car3 = false; Car4 = false;

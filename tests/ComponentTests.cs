@@ -30,6 +30,7 @@ public class ComponentTests
         Assert.Equal("mini \"cooper\"", decoded.list[0].str);
         Assert.Equal(text, decoded.print());
         Assert.Null(JSONObjectExt.jsonObjectify(new object()));
+        Assert.Equal("{\"car\":null,\"laps\":[null]}", JSONObjectExt.encode(new Dictionary<string, object> { { "car", null }, { "laps", new ArrayList { null } } }));
     }
 
     [Fact]

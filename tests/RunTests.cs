@@ -248,6 +248,13 @@ public class RunTests
         Assert.Equal(eGameState.Playing, GameHandler.instance._GameState);
         Assert.True(second == null && Play.Shown("Tutorial_2(Clone)"));
         Assert.Null(GameObject.Find("Explosion(Clone)"));
+        Vector3 body = Play.Car.localPosition;
+        GameObject rival = Object.Instantiate(AiHandler.instance._AiCarPrefab, Play.Car.position, Quaternion.identity);
+        Assert.True(Play.Until(() => Parent.position.z > 13f, 1f));
+        Assert.True(Play.Until(() => Parent.position.z < 12.1f, 1f));
+        Assert.Equal(body, Play.Car.localPosition);
+        Assert.Equal(Quaternion.identity, Play.Car.localRotation);
+        Object.Destroy(rival);
 
         Player.Swipe("down");
         Player.Swipe("right");
@@ -282,7 +289,11 @@ public class RunTests
         TutorialStep("Tutorial114");
         GroundPoolHandler ground = Object.FindObjectsOfType<GroundPoolHandler>()[0];
         Assert.NotNull(ground._Grounds[0]._GeneratedPattern);
-        Assert.NotNull(ground._Grounds[1]._GeneratedPattern);
+        GameObject laid = ground._Grounds[1]._GeneratedPattern;
+        ground.CreateNormalPatternsInTutorial();
+        Assert.Contains(laid, PatternPoolHandler.instance._PatternsInPool);
+        Assert.False(laid.activeSelf);
+        Assert.Equal(2, PatternPoolHandler.instance._PatternsPlaced.Count);
 
         TutorialStep("Tutorial16");
         Runtime.Run(0.1f);

@@ -131,6 +131,15 @@ public class TrafficTests
             else Assert.Equal(5f, Mathf.Abs(local.z), 2);
         }
         Assert.True(sawTurning);
+
+        WayPattern route = car._CurrentSegment._WayPatterns[0];
+        WayPattern single = new WayPattern { _WayPoints = { route._WayPoints[0] }, _InitialTurn = route._InitialTurn, _StartPosition = route._StartPosition, _FinalPosition = route._FinalPosition };
+        car._CurrentSegment.CreateAiCarInTutorialEvent(new List<WayPattern> { single }, 0);
+        Transform straight = GameObject.Find("AiCar_" + (routes + 1)).transform;
+        Runtime.Run(2f);
+        Assert.Equal(eAiCarState.Moving, straight.GetComponent<Ai_CarHandler>()._AiCarState);
+        Assert.Equal(-5f, straight.position.x - origin.x, 2);
+        Assert.InRange(straight.position.z - origin.z, -3f, -1f);
         Play.NoErrors();
     }
 

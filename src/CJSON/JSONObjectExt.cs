@@ -13,10 +13,10 @@ namespace CJSON
 		// convenience function to transform a hash into json
 		public static string encode(System.Object o)
 		{
-			// Only strings, ArrayList, Dictionary<string, object> and primitives are converted;
-			// any other type yields null here, which print would then be called on.
+			// Only null, strings, ArrayList, Dictionary<string, object> and primitives are
+			// converted; any other type yields null here, and so does encode.
 			JSONObject jsonO = jsonObjectify(o);
-			return jsonO.print() ;
+			return jsonO == null ? null : jsonO.print() ;
 		}
 		
 		public static JSONObject decode(string encodedStr)
@@ -29,6 +29,11 @@ namespace CJSON
 		public static JSONObject jsonObjectify(System.Object o)
 		{
 			JSONObject jsonO = null;
+			// A null value or element becomes a JSON null.
+			if (o == null)
+			{
+				return new JSONObject();
+			}
 			
 			// Exact type match: a subclass of ArrayList or a Dictionary with other type arguments
 			// falls through and returns null.
