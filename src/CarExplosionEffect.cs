@@ -26,9 +26,9 @@ public class CarExplosionEffect : MonoBehaviour
         // moving the debris up with a speed that keeps dropping, so it falls back down
         transform.Translate(Vector3.up * mSpeed * Time.smoothDeltaTime, Space.World);
 
-        // This drops per frame, not per second. Starting at 5, it turns negative after 13 frames
-        // and keeps falling faster.
-        mSpeed -= 0.4f;
+        // This drops by 24 a second (0.4 a frame at 60 frames a second). Starting at 5, it turns
+        // negative after about 0.2 s and keeps falling faster.
+        mSpeed -= 24f * Time.deltaTime;
 
     }
 }

@@ -47,6 +47,9 @@ public class PlayerPowerUpHandler : MonoBehaviour
     // another runs grows from these and not from an enlarged scale.
     Vector3 mV3CarBlastText;
     Vector3 mV3TextScale;
+    // The running animations, stopped when the same text is animated again so they don't hide it early.
+    Coroutine mCarBlastRoutine;
+    Coroutine mCoinRoutine;
     void Start()
     {
         // The last handler to start becomes the static instance.
@@ -236,7 +239,9 @@ public class PlayerPowerUpHandler : MonoBehaviour
         _dataHandler.SetTotalCoins(_dataHandler.GetTotalCoins() + CoinpowerValue);
         mCollectableText.gameObject.SetActive(true);
         mCollectableText.text = CoinpowerValue + "  Coins Collected";
-        StartCoroutine(CoinCollector());
+        if (mCoinRoutine != null)
+            StopCoroutine(mCoinRoutine);
+        mCoinRoutine = StartCoroutine(CoinCollector());
     }
     public void SpeedUpPower()
     {
@@ -272,7 +277,9 @@ public class PlayerPowerUpHandler : MonoBehaviour
         AiHandler.instance.AiCarDestroyEvent();
         // The blasts slow time down; it goes back to normal 0.8 seconds later, as on a god-mode hit.
         PlayerCarController.instance.Invoke("TimeScale1", 0.8f);
-        StartCoroutine(CarBlastText());
+        if (mCarBlastRoutine != null)
+            StopCoroutine(mCarBlastRoutine);
+        mCarBlastRoutine = StartCoroutine(CarBlastText());
     }
     /// <summary>
     /// God mode only sets the flag and the timer; it raises no event on AiHandler.

@@ -257,6 +257,8 @@ namespace UnityEngine
             return StartCoroutine((System.Collections.IEnumerator)Runtime.FindMessage(GetType(), methodName).Invoke(this, null));
         }
 
+        public void StopCoroutine(Coroutine routine) { routine.mDone = true; }
+
         public void Invoke(string methodName, float time) { Runtime.AddInvoke(this, methodName, time, 0f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
