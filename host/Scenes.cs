@@ -528,7 +528,7 @@ public static class Scenes
         GameObject second = TutorialPattern("Tutorial_2");
         TutorialTrigger(second.transform, "Tutorial2", 5f, -8f);
         Wall(second.transform, 5f, -1f);
-        TutorialTrigger(second.transform, "Tutorial11", 0f, -5f);
+        TutorialTrigger(second.transform, "Tutorial11", -3f, -5f);
 
         GameObject third = TutorialPattern("Tutorial_3");
         TutorialTrigger(third.transform, "Tutorial3", 8f, -5f);
