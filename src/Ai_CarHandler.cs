@@ -175,11 +175,11 @@ public class Ai_CarHandler : Ai_Car
         //Collision physics
         if (CarCollision == true)
         {
-            // Tumble after a hit: fast spin plus upward push that weakens by 1 each frame and goes
-            // negative, pulling the car down.
+            // Tumble after a hit: fast spin plus upward push that weakens by 60 a second (1 a frame
+            // at 60 frames a second) and goes negative, pulling the car down.
             mCarTransform.Rotate(Vector3.left * 50000 * Time.smoothDeltaTime);
             mCarTransform.Translate(Vector3.up * mSpeed * Time.smoothDeltaTime, Space.World);
-            mSpeed--;
+            mSpeed -= 60f * Time.deltaTime;
         }
 
         // Power-ups override speed every frame in order freeze, slow, fast; e.g. normal 3, slow 1,

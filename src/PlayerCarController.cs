@@ -140,15 +140,15 @@ public class PlayerCarController : MonoBehaviour
 		if(sGamehandler._GameState==eGameState.Playing)
 			ControllCar();
 		
-		// Crash animation: the car spins and rises at mSpeed, and mSpeed falls by 1 each frame, so
-		// after 18 frames the motion reverses and the car drops.
+		// Crash animation: the car spins and rises at mSpeed, and mSpeed falls by 60 a second (1 a
+		// frame at 60 frames a second), so after 0.3 s the motion reverses and the car drops.
 		if( _carCollision ){
 
 			Debug.Log("Car Booooom");
 
 			mPlayerCar.Rotate( Vector3.left * 1000.0f * Time.smoothDeltaTime );
 			mPlayerCar.Translate( Vector3.up * mSpeed * Time.smoothDeltaTime,Space.Self ); 
-			mSpeed--;
+			mSpeed -= 60f * Time.deltaTime;
 		}
 	}
 	
