@@ -68,9 +68,9 @@ public class PlayerTurnController : MonoBehaviour
     {
         if (sPlayerCarController._CarMovementType == eCarMovementType.MovingRight || sPlayerCarController._CarMovementType == eCarMovementType.MovingLeft)
         {
-            // Speeds are per frame, not scaled by Time.deltaTime, so turn duration depends on
-            // frame rate.
-            mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mDestinationCarPosition.z, mTurningSpeed);
+            // Speeds are per frame at 60 frames a second, scaled by Time.deltaTime, so a turn takes
+            // the same time at any frame rate.
+            mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mDestinationCarPosition.z, mTurningSpeed * 60f * Time.deltaTime);
             MoveCarInTurningDirection();
             mCarParent.position = mCurrentCarPosition;
             // The angle is interpolated by z: halfway from start z to destination z gives half of
@@ -91,7 +91,7 @@ public class PlayerTurnController : MonoBehaviour
         }
         else
         {
-            mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mDestinationCarPosition.x, mTurningSpeed);
+            mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mDestinationCarPosition.x, mTurningSpeed * 60f * Time.deltaTime);
             MoveCarInTurningDirection();
             mCarParent.position = mCurrentCarPosition;
             mCalcIndividualAngle = LinearRelationValue(mInitPositionAtTurning.x, mCurrentRotation, mDestinationCarPosition.x, mTargetRotation, mCarParent.position.x);
@@ -112,21 +112,21 @@ public class PlayerTurnController : MonoBehaviour
         switch (sPlayerCarController._CarMovementType)
         {
             case eCarMovementType.MovingRight:
-                // Stepping toward x + 1 moves exactly mSpeedToMoveInTurningDirection each frame,
-                // as long as that value is at most 1.
-                mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mCurrentCarPosition.x + 1, mSpeedToMoveInTurningDirection);
+                // Stepping toward x + 1 moves exactly this frame's share of
+                // mSpeedToMoveInTurningDirection, as long as that share is at most 1.
+                mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mCurrentCarPosition.x + 1, mSpeedToMoveInTurningDirection * 60f * Time.deltaTime);
                 break;
 
             case eCarMovementType.MovingLeft:
-                mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mCurrentCarPosition.x - 1, mSpeedToMoveInTurningDirection);
+                mCurrentCarPosition.x = Mathf.MoveTowards(mCurrentCarPosition.x, mCurrentCarPosition.x - 1, mSpeedToMoveInTurningDirection * 60f * Time.deltaTime);
                 break;
 
             case eCarMovementType.MovingUp:
-                mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mCurrentCarPosition.z + 1, mSpeedToMoveInTurningDirection);
+                mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mCurrentCarPosition.z + 1, mSpeedToMoveInTurningDirection * 60f * Time.deltaTime);
                 break;
 
             case eCarMovementType.MovingDown:
-                mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mCurrentCarPosition.z - 1, mSpeedToMoveInTurningDirection);
+                mCurrentCarPosition.z = Mathf.MoveTowards(mCurrentCarPosition.z, mCurrentCarPosition.z - 1, mSpeedToMoveInTurningDirection * 60f * Time.deltaTime);
                 break;
         }
     }
