@@ -105,8 +105,8 @@ public class GameOverScreen : GuiItemsManagerExtended
 	/// </summary>
 	void GetTimer(int Seconds)
 	{			
-		int hours 			= (int)(Seconds / 3600) %24;
-		int minutes 		= (int)(Seconds / 60) % 60;
+		int hours 			= (Seconds / 3600) %24;
+		int minutes 		= (Seconds / 60) % 60;
 		int seconds 		= Seconds % 60;     
 		string FinalTime 	= string.Format("{0}:{1}:{2}",hours,minutes,seconds);
 		_TimerText.text 	= "Time  " + FinalTime;		
@@ -122,8 +122,8 @@ public class GameOverScreen : GuiItemsManagerExtended
 		if (PlayerPrefs.GetInt ("BestTime") < Seconds) 
 		{
 			PlayerPrefs.SetInt ("BestTime", Seconds);
-			int hours = (int)(Seconds / 3600) % 24;
-			int minutes = (int)(Seconds / 60) % 60;
+			int hours = (Seconds / 3600) % 24;
+			int minutes = (Seconds / 60) % 60;
 			int seconds = Seconds % 60;     
 			string FinalTime = string.Format ("{0}:{1}:{2}", hours, minutes, seconds);
 			BestTimer.text = "Best Time  " + FinalTime;
@@ -132,8 +132,8 @@ public class GameOverScreen : GuiItemsManagerExtended
 		else 
 		{
 			int Seconds2 = PlayerPrefs.GetInt ("BestTime");
-			int hours = (int)(Seconds2 / 3600) % 24;
-			int minutes = (int)(Seconds2 / 60) % 60;
+			int hours = (Seconds2 / 3600) % 24;
+			int minutes = (Seconds2 / 60) % 60;
 			int seconds = Seconds2 % 60;     
 			string FinalTime = string.Format ("{0}:{1}:{2}", hours, minutes, seconds);
 			BestTimer.text = "Best Time  " + FinalTime;

@@ -121,14 +121,14 @@ public class GroundPoolHandler : MonoBehaviour {
 			if (mTutPattern1 != null) {
 				Destroy(mTutPattern1);
 			}
-			mTutPattern1 = Instantiate(sPatternPoolHandler._TutorialPrefabs[0]) as GameObject;
+			mTutPattern1 = Instantiate(sPatternPoolHandler._TutorialPrefabs[0]);
 			mTutPattern1.transform.position = mTutGround1.position;
 			break;
 		case 1:
 			if (mTutPattern2 != null) {
 				Destroy(mTutPattern2);
 			}
-			mTutPattern2 = Instantiate(sPatternPoolHandler._TutorialPrefabs[1]) as GameObject;
+			mTutPattern2 = Instantiate(sPatternPoolHandler._TutorialPrefabs[1]);
 			mTutPattern2.transform.position = mTutGround2.position;
 			break;
 		case 2:
@@ -136,7 +136,7 @@ public class GroundPoolHandler : MonoBehaviour {
 			if (mTutPattern3 != null) {
 				Destroy(mTutPattern3);
 			}
-			mTutPattern3 = Instantiate(sPatternPoolHandler._TutorialPrefabs[2]) as GameObject;
+			mTutPattern3 = Instantiate(sPatternPoolHandler._TutorialPrefabs[2]);
 			mTutPattern3.transform.position = mTutGround3.position;
 			break;
 		case 3:
@@ -144,7 +144,7 @@ public class GroundPoolHandler : MonoBehaviour {
 			if (mTutPattern4 != null) {
 				Destroy(mTutPattern4);
 			}
-			mTutPattern4 = Instantiate(sPatternPoolHandler._TutorialPrefabs[3]) as GameObject;
+			mTutPattern4 = Instantiate(sPatternPoolHandler._TutorialPrefabs[3]);
 			mTutPattern4.transform.position = mTutGround4.position;
 			// Hands these events to TutorialHandler, which hides Tutorial14 until Tutorial12 is
 			// triggered.
@@ -156,7 +156,7 @@ public class GroundPoolHandler : MonoBehaviour {
 			if (mTutPattern5 != null) {
 				Destroy(mTutPattern5);
 			}
-			mTutPattern5 = Instantiate(sPatternPoolHandler._TutorialPrefabs[4]) as GameObject;
+			mTutPattern5 = Instantiate(sPatternPoolHandler._TutorialPrefabs[4]);
 			mTutPattern5.transform.position = mTutGround5.position;
 			break;
 		case 5:
@@ -173,25 +173,25 @@ public class GroundPoolHandler : MonoBehaviour {
 	public void ResetTutorialPatterns () {
 		if (mTutPattern1 != null) {
 			Destroy(mTutPattern1);
-			mTutPattern1 = Instantiate(sPatternPoolHandler._TutorialPrefabs[0]) as GameObject;
+			mTutPattern1 = Instantiate(sPatternPoolHandler._TutorialPrefabs[0]);
 			mTutPattern1.transform.position = mTutGround1.position;
 		}
 		
 		if (mTutPattern2 != null) {
 			Destroy(mTutPattern2);
-			mTutPattern2 = Instantiate(sPatternPoolHandler._TutorialPrefabs[1]) as GameObject;
+			mTutPattern2 = Instantiate(sPatternPoolHandler._TutorialPrefabs[1]);
 			mTutPattern2.transform.position = mTutGround2.position;
 		}
 		
 		if (mTutPattern3 != null) {
 			Destroy(mTutPattern3);
-			mTutPattern3 = Instantiate(sPatternPoolHandler._TutorialPrefabs[2]) as GameObject;
+			mTutPattern3 = Instantiate(sPatternPoolHandler._TutorialPrefabs[2]);
 			mTutPattern3.transform.position = mTutGround3.position;
 		}
 
 		if (mTutPattern4 != null) {
 			Destroy(mTutPattern4);
-			mTutPattern4 = Instantiate(sPatternPoolHandler._TutorialPrefabs[3]) as GameObject;
+			mTutPattern4 = Instantiate(sPatternPoolHandler._TutorialPrefabs[3]);
 			mTutPattern4.transform.position = mTutGround4.position;
 			TutorialHandler.instance.SetTutorialElementDisabledForEvent(mTutPattern4.transform.FindChild("Tutorial14"));
 			TutorialHandler.instance.SetTutorialElementDisabledForEvent(mTutPattern4.transform.FindChild("Tutorial12"));
@@ -199,7 +199,7 @@ public class GroundPoolHandler : MonoBehaviour {
 
 		if (mTutPattern5 != null) {
 			Destroy(mTutPattern5);
-			mTutPattern5 = Instantiate(sPatternPoolHandler._TutorialPrefabs[4]) as GameObject;
+			mTutPattern5 = Instantiate(sPatternPoolHandler._TutorialPrefabs[4]);
 			mTutPattern5.transform.position = mTutGround5.position;
 		}
 	}

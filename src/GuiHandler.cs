@@ -51,7 +51,7 @@ public class GuiHandler : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject vScreen = Instantiate(_ScreenPrefabs[i]) as GameObject;
+			GameObject vScreen = Instantiate(_ScreenPrefabs[i]);
 			vScreen.name = pScreenName;
 			vScreen.transform.SetParent(_ScreenManager, false);
 			if (pSiblingIndex >= 0)

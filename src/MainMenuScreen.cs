@@ -79,8 +79,8 @@ public class MainMenuScreen : GuiItemsManagerExtended
 	}
 	void CheckBestTime(int Seconds)
 	{
-		int hours = (int)(Seconds / 3600) % 24;
-		int minutes = (int)(Seconds / 60) % 60;
+		int hours = (Seconds / 3600) % 24;
+		int minutes = (Seconds / 60) % 60;
 		int seconds = Seconds % 60;     
 		string FinalTime = string.Format ("{0}:{1}:{2}", hours, minutes, seconds);
 		BestTimer.text = "BEST TIME  " + FinalTime;

@@ -11,7 +11,7 @@ public class PagingDelegate : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Toggle vToggle = transform.GetChild(i).GetComponent<Toggle>();
-			vToggle.isOn = (i == pPage) ? true : false;
+			vToggle.isOn = i == pPage;
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class PatternPoolHandler : MonoBehaviour {
 
 	void CreatePoolPatterns (PatternObj obj) {
 		for (int i=0; i<obj._NoOfPatternsToBeCreated; i++) {
-			GameObject gObj = Instantiate (obj._PatternObj) as GameObject;
+			GameObject gObj = Instantiate (obj._PatternObj);
 			gObj.transform.parent = transform;
 			_PatternsInPool.Add (gObj);
 		}
@@ -64,7 +64,7 @@ public class PatternPoolHandler : MonoBehaviour {
 
 		if (gp._IsInitialGround) {
 			gp._IsInitialGround = false;
-			mGeneratedPlatform = Instantiate(_InitGrounds[Random.Range(0,_InitGrounds.Count)]._PatternObj) as GameObject;
+			mGeneratedPlatform = Instantiate(_InitGrounds[Random.Range(0,_InitGrounds.Count)]._PatternObj);
 		}
 		else {
 			mGeneratedPlatform = PlaceNewPattern(0);

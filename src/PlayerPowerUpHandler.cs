@@ -250,7 +250,7 @@ public class PlayerPowerUpHandler : MonoBehaviour
         mSpeedUpTimer = new CustomTimer();
         Debug.Log("mSpeedUpTimer" + mSpeedUpTimer);
         Debug.Log("_iTimeForSpeedUp" + _iTimeForSpeedUp);
-        mSpeedUpTimer.StartTimerWithValue = _iTimeForSpeedUp; ;
+        mSpeedUpTimer.StartTimerWithValue = _iTimeForSpeedUp;
         Debug.Log("mSpeedUpTimer.StartTimerWithValue" + mSpeedUpTimer.StartTimerWithValue);
         mSpeedUpText.gameObject.SetActive(true);
         AiHandler.instance.SpeedUpEvent();

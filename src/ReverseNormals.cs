@@ -6,7 +6,7 @@ public class ReverseNormals : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Flips the mesh inside out so it renders and collides from the inside.
-		MeshFilter filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
+		MeshFilter filter = GetComponent<MeshFilter>();
 		if (filter != null)
 		{
 			Mesh mesh = filter.mesh;

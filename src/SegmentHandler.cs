@@ -33,12 +33,12 @@ public class SegmentHandler : MonoBehaviour {
 		}
 		if (sAiHandler._CreateCollectables) {
 			for (int i=0; i<_CoinWayPoints._WayPointArr.Count; i++) {
-				mCreatedObjects.Add(Instantiate(sAiHandler._CoinPrefab, _CoinWayPoints.GetWayPointAtIndex(i), Quaternion.identity) as GameObject);
+				mCreatedObjects.Add(Instantiate(sAiHandler._CoinPrefab, _CoinWayPoints.GetWayPointAtIndex(i), Quaternion.identity));
 			}
 		}
 		if (sAiHandler._CreateMagicBox) {
 			int vIndex = Random.Range(0, _MagicBoxWayPoints._WayPointArr.Count);
-			GameObject vMagicBox = Instantiate(sAiHandler._MysteryBoxPrefab, _MagicBoxWayPoints.GetWayPointAtIndex(vIndex), Quaternion.identity) as GameObject;
+			GameObject vMagicBox = Instantiate(sAiHandler._MysteryBoxPrefab, _MagicBoxWayPoints.GetWayPointAtIndex(vIndex), Quaternion.identity);
 			vMagicBox.GetComponent<PowerScript>().GenerateDifferentPower();
 			mCreatedObjects.Add(vMagicBox);
 		}
@@ -69,7 +69,7 @@ public class SegmentHandler : MonoBehaviour {
 	}
 
 	void CreateAiCar (WayPattern pPattern) {
-		GameObject vAiCar = Instantiate(AiHandler.instance.GetAiCarType(pPattern._AiType), pPattern._StartPosition.position, Quaternion.identity) as GameObject;
+		GameObject vAiCar = Instantiate(AiHandler.instance.GetAiCarType(pPattern._AiType), pPattern._StartPosition.position, Quaternion.identity);
 		vAiCar.name = AiHandler.instance.GetAiCarName();
 		Ai_CarHandler vAiCarHandler = vAiCar.GetComponent<Ai_CarHandler>();
 		vAiCarHandler._CurrentSegment = this;
