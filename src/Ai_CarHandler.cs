@@ -19,7 +19,7 @@ public class Ai_CarHandler : Ai_Car
 	private Vector3 mTargetPos;
 	private Vector3 mTargetRot;
 	private float mTimetoTurn ;
-	private CActionSet tset = null ;
+	private CActionSet mTurnActionSet = null ;
 	// Use this for initialization
     void Start()
     {
@@ -99,10 +99,10 @@ public class Ai_CarHandler : Ai_Car
 		DecideTurn() ;
         	}
 
-	private void SetTargetPositionAndRotation(Vector3 mTargetPos , Vector3 mTargetRot , eTurnToTake TurnToTake)
+	private void SetTargetPositionAndRotation(Vector3 pTargetPos , Vector3 pTargetRot , eTurnToTake TurnToTake)
 	{
-		mTargetPosAfterTurn = mTargetPos;
-		mTargetRotationAfterTurn = mTargetRot;
+		mTargetPosAfterTurn = pTargetPos;
+		mTargetRotationAfterTurn = pTargetRot;
         _CaTurnType = TurnToTake;
         if (_CaTurnType == eTurnToTake.IsLeft)
         {
@@ -240,10 +240,10 @@ public class Ai_CarHandler : Ai_Car
         Time.timeScale = 0.4f;
 
 		_AiCarState = eAiCarState.Destroying;
-		if(tset != null)
+		if(mTurnActionSet != null)
 		{
-			Destroy(tset.gameObject) ;
-			tset = null ;
+			Destroy(mTurnActionSet.gameObject) ;
+			mTurnActionSet = null ;
 		}
         // Invoke runs on scaled time, so the 0.2 second delay lasts 0.5 real seconds at 0.4 scale.
         Invoke("DestroyyCar", 0.2f);
@@ -264,10 +264,10 @@ public class Ai_CarHandler : Ai_Car
         // Off-screen cars snap to the turn end instead of animating, which costs less.
         if (this.mCarRenderer.isVisible)
         {
-            if (tset != null)
+            if (mTurnActionSet != null)
             {
-                Destroy(tset.gameObject) ;
-                tset = null ;
+                Destroy(mTurnActionSet.gameObject) ;
+                mTurnActionSet = null ;
             }
             // Turn time is inversely proportional to turning speed; e.g. speed 3 gives 0.5
             // seconds.
@@ -277,7 +277,7 @@ public class Ai_CarHandler : Ai_Car
             CRotateFromTo  mRotate = CRotateFromTo.Rotate( mCarTransform ,   mCarTransform.eulerAngles ,  mTargetRotationAfterTurn ,  mTimetoTurn );
             CSpawnAction  mSpawn   = CSpawnAction.SpawnWithActions(mMove ,  mRotate);
             CEaseWRTCurve  mEase    = CEaseWRTCurve.EaseWith(mSpawn ,  _TurningCurve);
-            tset = CActionSet.CreateAndRunWithMainAction( mEase ,  AfterTurnCallBack , eActionUpdateMode.Update_FPSDependant ) ;
+            mTurnActionSet = CActionSet.CreateAndRunWithMainAction( mEase ,  AfterTurnCallBack , eActionUpdateMode.Update_FPSDependant ) ;
         }
         else
         {
@@ -315,10 +315,10 @@ public class Ai_CarHandler : Ai_Car
 		_AiCarState = eAiCarState.Moving;
 		
 		// Destroying the finished action set keeps later turns from running alongside an old one.
-		if(tset != null)
+		if(mTurnActionSet != null)
 		{
-			Destroy(tset.gameObject) ;
-			tset = null ;
+			Destroy(mTurnActionSet.gameObject) ;
+			mTurnActionSet = null ;
 		}
 
 	}

@@ -131,10 +131,10 @@ public class GameOverScreen : GuiItemsManagerExtended
 		} 
 		else 
 		{
-			int Seconds2 = PlayerPrefs.GetInt ("BestTime");
-			int hours = (Seconds2 / 3600) % 24;
-			int minutes = (Seconds2 / 60) % 60;
-			int seconds = Seconds2 % 60;     
+			int BestSeconds = PlayerPrefs.GetInt ("BestTime");
+			int hours = (BestSeconds / 3600) % 24;
+			int minutes = (BestSeconds / 60) % 60;
+			int seconds = BestSeconds % 60;     
 			string FinalTime = string.Format ("{0}:{1}:{2}", hours, minutes, seconds);
 			BestTimer.text = "Best Time  " + FinalTime;
 		} 

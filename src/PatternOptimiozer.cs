@@ -12,8 +12,7 @@ public class PatternOptimiozer : MonoBehaviour {
 		if (_OptimizePattern) {
 			_OptimizePattern = false;
 			// Covers every active object in the open scene, not just this object's children.
-			GameObject[] mGameObj = FindObjectsOfType<GameObject>();
-			foreach (GameObject mGObj in mGameObj)
+			foreach (GameObject mGObj in FindObjectsOfType<GameObject>())
 			{
 				MeshRenderer mRend = mGObj.GetComponent<MeshRenderer>();
 				if (mRend != null) {

@@ -31,13 +31,13 @@ public class PlayerTurnController : MonoBehaviour
         mCalcAngles = mCarParent.eulerAngles;
     }
 
-    public void StartTurningCar(Vector3 destination, float mcr, float mtr)
+    public void StartTurningCar(Vector3 destination, float currentRotation, float targetRotation)
     {
         mCurrentCarPosition = mCarParent.position;
         mInitPositionAtTurning = mCurrentCarPosition;
         mDestinationCarPosition = destination;
-        mCurrentRotation = mcr;
-        mTargetRotation = mtr;
+        mCurrentRotation = currentRotation;
+        mTargetRotation = targetRotation;
         mDiffereceInRotation = Mathf.Abs(mTargetRotation - mCurrentRotation);
 
         // Between 200 and 300 degrees apart, the target is moved down by 360 so the car turns the
@@ -142,7 +142,6 @@ public class PlayerTurnController : MonoBehaviour
         // If the start and end coordinates are equal, this divides by zero and the angle becomes
         // NaN or infinite.
         float slope = (finalYValue - initYValue) / (finalXValue - initXValue);
-        float calcYValue = slope * (CurrentXValue - initXValue) + initYValue;
-        return calcYValue;
+        return slope * (CurrentXValue - initXValue) + initYValue;
     }
 }

@@ -198,10 +198,10 @@ public class SettingScreen : GuiItemsManagerExtended
 	/// </summary>
 	void SetMicButtonStatus(){
 		
-		bool onoff = ExternalInterfaceHandler.Instance.IsMicOn;
+		bool isMicOn = ExternalInterfaceHandler.Instance.IsMicOn;
 		
 		Debug.Log( "On..." );
-		if( onoff ){
+		if( isMicOn ){
 			
 			_OptOutoff.gameObject.SetActive( true );
 			_OptOutOn.gameObject.SetActive( false );

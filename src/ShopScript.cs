@@ -312,18 +312,18 @@ public class ShopScript : GuiItemsManagerExtended
     }
     void CheckCoinPowerup()
     {
-        int Upgarde = _dataHandler.GetCoinPower();
+        int UpgradeCoin = _dataHandler.GetCoinPower();
         FullPowerText[2].text = CoinUpgradeCost[0].ToString() + "Coins";
-        for (int i = 1; i <= Upgarde; i++)
+        for (int i = 1; i <= UpgradeCoin; i++)
         {
             UpgradeCarDestroy[i - 1].SetActive(true);
-            if (Upgarde < 5)
+            if (UpgradeCoin < 5)
             {
                 FullPowerText[2].text = CoinUpgradeCost[i].ToString() + "Coins";
 
             }
         }
-        if (Upgarde == 5)
+        if (UpgradeCoin == 5)
         {
             FullPowerText[2].text = "FULL POWER";
             UpgradeBtns[2].interactable = false;
