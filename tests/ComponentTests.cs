@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The first commit's own components, each in a scene of its own, driven by frames.</summary>
+/// <summary>The game's own components, each in a scene of its own, driven by frames.</summary>
 public class ComponentTests
 {
     static GameObject Make(string name, Transform parent = null)
